@@ -5,6 +5,18 @@ using UnityEngine.SceneManagement;
 using GooglePlayGames;
 using UnityEngine.SocialPlatforms;
 
+#region Enums
+/// <summary>
+/// Sign-in to the games service: NONE starts it on the next FixedUpdate, LOGIN_WAIT waits for the
+/// answer.
+/// </summary>
+public enum GC_STATUS {NONE, LOGIN_WAIT, LOGGED_IN, LOGGED_IN_FAILED};
+/// <summary>
+/// SENDING while one report is in flight.
+/// </summary>
+public enum SEND_STATUS {NONE, SENDING};
+#endregion
+
 public class GameCenterScript : MonoBehaviour
 {
 	public static readonly string ACH_ZIGGYACHIEVEMENT1 = "CgkI2rXcr9kSEAIQAQ";
@@ -139,9 +151,8 @@ public class GameCenterScript : MonoBehaviour
 	/// <param name="gameType">ゲームタイプ</param>
 	public void sendScore(int score, GAMETYPE gameType)
 	{
-		// A game type not listed here leaves leaderBoardID as it was, which is null if it was
-		// never set.
-		if (gameType == GAMETYPE.RESET)
+		// Each game type posts to its own leaderboard; the normal game's is the main one.
+		if (gameType == GAMETYPE.NORMAL)
 		{
 			leaderBoardID = LEAD_ZIGGYMAINLEADERBOARD;
 		}

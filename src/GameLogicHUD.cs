@@ -7,21 +7,6 @@ using UnityEngine;
 public enum MODEL_TYPE{NONE, FLOOR, ROAD, VEHICLE_CAR};
 #endregion
 
-#region Classes
-
-/// <summary>
-/// Holder for one spawned model. mapData cells and the player each own one.
-/// </summary>
-public class Model3DClass
-{
-	public MODEL_TYPE type = MODEL_TYPE.NONE;
-	public Transform transform;
-	public GameObject model;
-	public Material[] materialList;
-}
-
-#endregion
-
 /*
  * GameLogic methods for drawing HUD
  */ 

@@ -23,6 +23,7 @@ public class KiiCloudScript : MonoBehaviour
 
     private void FixedUpdate()
     {
+        checkInternet();
         // START_FB is not changed here unless FB.IsLoggedIn holds, so the Facebook attempt is
         // retried every physics step until the Facebook session exists.
         if (loginScript.loginStatusKII == LOGIN_KII.START_FB) userLoginFacebook();

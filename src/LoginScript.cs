@@ -1,5 +1,19 @@
 using UnityEngine;
 
+#region Enums
+public enum LOGIN_STATUS {NONE, LOGGEDIN};
+/// <summary>
+/// START logs in to Facebook and reads the profile (GOTDETAILS, or FAIL); PART_START only
+/// initialises it (PART_LOGGEDIN). INIT waits for the SDK's answer.
+/// </summary>
+public enum LOGIN_FB {NONE, START, PART_START, INIT, GOTDETAILS, PART_LOGGEDIN, FAIL, DONE};
+/// <summary>
+/// START_x begins a Facebook-linked or pseudo Kii login, INIT_x waits for it, LOGGEDIN_x is its
+/// result.
+/// </summary>
+public enum LOGIN_KII {NONE, START_FB, INIT_FB, START_PSE, INIT_PSE, LOGGEDIN_OK_FB, LOGGEDIN_ERR_FB, LOGGEDIN_OK_PSE, LOGGEDIN_ERR_PSE};
+#endregion
+
 /// <summary>
 /// Runs the sign-in flow only while the main menu or earn screen is showing: it chooses Facebook or
 /// anonymous Kii and shows the prompt to link Facebook.
