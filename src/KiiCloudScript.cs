@@ -86,6 +86,7 @@ public class KiiCloudScript : MonoBehaviour
                 return;
             }
             loginScript.loginStatusKII = LOGIN_KII.LOGGEDIN_OK_FB;
+            userLoggedIn = true;
             // Gender and age events are sent only after the profile update succeeds; empty or
             // "unknown" values send nothing.
             var valueOrDefault = facebookScript.profile["gender"];

@@ -26,7 +26,7 @@ namespace Prime31
 	public static class Utils
 	{
 		public static void logObject(object obj) =>
-			Debug.Log(obj is System.Collections.IEnumerable list ? string.Join(", ", list.Cast<object>()) : obj?.ToString());
+			Debug.Log(obj is System.Collections.IEnumerable list ? "[" + string.Join(", ", list.Cast<object>()) + "]" : obj?.ToString());
 	}
 
 	public static class GoogleIABManager

@@ -26,6 +26,7 @@ public class Play : IDisposable
 	public void Start(bool online = true)
 	{
 		Session = new Session(Data);
+		mark = 0;
 		Engine.Online = online;
 	}
 
