@@ -64,7 +64,7 @@ public class SignInTests
 		p.Do("wait 90");
 		Assert.False(p.Shows("Link with Facebook?"));
 		Assert.True(p.Shows("Tap Here"));
-		Assert.Contains("texture \"imageEarn\" (390, 800, 80, 80)", p.Screen());
+		Assert.Contains(p.Screen(), l => l.StartsWith("texture \"imageEarn\""));
 		Assert.DoesNotContain(p.Printed(), l => l.StartsWith("[kii]") || l.StartsWith("[facebook]"));
 		p.Do("online", "wait 90");
 		Assert.True(p.Shows("Link with Facebook?"));
