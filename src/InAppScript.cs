@@ -135,6 +135,7 @@ public class InAppScript : MonoBehaviour
 		}
 		CryptoPlayerPrefs.SetInt("coins", coins_amount);
 		CryptoPlayerPrefs.Save();
+		gameLogicScriptObj.coins=coins_amount;
 		gameLogicScriptObj.messOn=1;
 
 	}
