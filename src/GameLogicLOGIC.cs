@@ -777,7 +777,7 @@ public partial class GameLogic : MonoBehaviour {
 		{
 			// A lamp is placed on one row, then the next four rows are skipped.
 			lampCount = 4;
-			addLampost(new Vector3(-9.28f, 0.0f, y * FLOOR_TILE_DEPTH + offset), new Vector3(0, 270 , 0));
+			addLampost(new Vector3(-9.28f, 0.0f, z * FLOOR_TILE_DEPTH + offset), new Vector3(0, 270 , 0));
 		}
 		else
 		{
@@ -785,7 +785,7 @@ public partial class GameLogic : MonoBehaviour {
 			if(lampCount < 0)lampCount=0;
 		}
 		
-		addPeople(new Vector3(-10.28f, 0.0f, y * FLOOR_TILE_DEPTH+ offset));
+		addPeople(new Vector3(-10.28f, 0.0f, z * FLOOR_TILE_DEPTH+ offset));
 		
 		if(junction == 0)addSign(new Vector3(-7.6f, 0.0f, (z+1) * FLOOR_TILE_DEPTH + offset), new Vector3(0.0f, 180.0f, 0.0f));
 	}

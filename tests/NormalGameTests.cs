@@ -29,6 +29,9 @@ public class NormalGameTests
 		Assert.True(CarX(p) < 0);
 		p.Do("tap 384 600", "wait 30");
 		Assert.True(CarX(p) > 0);
+		// Lamp posts and people line the right pavement too.
+		Assert.Contains(p.Game.pavementList, o => o && o.name == "prop_Model_lamp(Clone)" && o.transform.position.x < 0 && o.transform.position.z < -20);
+		Assert.Contains(p.Game.pavementList, o => o && o.name.StartsWith("people_") && o.transform.position.x < 0 && o.transform.position.z < -20);
 		p.Printed();
 		p.UntilGameOver();
 		Assert.Contains("[audio] audioCrash", p.Printed());

@@ -64,6 +64,16 @@ public class Play : IDisposable
 		return Tap("No", 90);
 	}
 
+	/// <summary>From the menu, buys the coin pack on Earn's row at layout height y with the billing stand-in's pay switch, and returns to the menu.</summary>
+	public Play BuyCoins(int y)
+	{
+		Tap("imageEarn");
+		Prime31.GoogleIAB.testPurchasesPay = true;
+		Do($"tap 640 {y}", "wait 30").Tap("OK", 90);
+		Prime31.GoogleIAB.testPurchasesPay = false;
+		return Tap("Menu");
+	}
+
 	/// <summary>Waits, with no input, until the game over panel shows.</summary>
 	public Play UntilGameOver()
 	{
