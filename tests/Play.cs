@@ -77,8 +77,8 @@ public class Play : IDisposable
 	/// <summary>Waits, with no input, until the game over panel shows.</summary>
 	public Play UntilGameOver()
 	{
-		for (int i = 0; i < 8000 && !Shows("Retry"); i++) Do("wait 1");
-		Assert.True(Shows("Retry"));
+		for (int i = 0; i < 8000 && !Shows("imageGameOver"); i++) Do("wait 1");
+		Assert.True(Shows("imageGameOver"));
 		return Do("wait 60");
 	}
 
