@@ -4,7 +4,6 @@
 // Answers on a later frame and prints "[facebook] …".
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -23,13 +22,7 @@ public static class FB
 
 	static FB() => Engine.ResetHooks += () => { IsLoggedIn = false; AccessToken = string.Empty; };
 
-	static Dictionary<string, string> Person()
-	{
-		string file = Path.Combine(Engine.DataDir, "facebook.txt");
-		if (!File.Exists(file)) return null;
-		return File.ReadAllLines(file).Where(l => l.Contains('='))
-			.ToDictionary(l => l.Substring(0, l.IndexOf('=')).Trim(), l => l.Substring(l.IndexOf('=') + 1).Trim());
-	}
+	static Dictionary<string, string> Person() => Engine.ReadDataFile("facebook.txt");
 
 	static void Answer(Action<FBResult> callback, Func<FBResult> result) =>
 		Engine.Later(0.1f, () => callback(Engine.Online ? result() : new FBResult { Error = "offline" }));

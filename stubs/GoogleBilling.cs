@@ -4,7 +4,6 @@
 // "[billing] …".
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -80,9 +79,7 @@ namespace Prime31
 		public static void queryInventory(string[] skus) => Later(() =>
 		{
 			if (!Engine.Online) { GoogleIABManager.QueryFailed("offline"); return; }
-			string file = Path.Combine(Engine.DataDir, "store.txt");
-			Dictionary<string, string> prices = (File.Exists(file) ? File.ReadAllLines(file) : new string[0])
-				.Where(l => l.Contains('=')).ToDictionary(l => l.Substring(0, l.IndexOf('=')).Trim(), l => l.Substring(l.IndexOf('=') + 1).Trim());
+			Dictionary<string, string> prices = Engine.ReadDataFile("store.txt") ?? new Dictionary<string, string>();
 			var infos = skus.Select(s => new GoogleSkuInfo { productId = s, price = prices.GetValueOrDefault(s, string.Empty) }).ToList();
 			Engine.Print("[billing] products: " + string.Join(", ", infos));
 			GoogleIABManager.QuerySucceeded(new List<GooglePurchase>(), infos);

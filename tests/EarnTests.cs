@@ -92,7 +92,7 @@ public class EarnTests
 	public void SharingTheGameOverPostsTheScoreWithoutThePanelAndPaysACoin()
 	{
 		using var p = new Play();
-		p.ToMenu().Tap("Tap Here").Tap("OK", 5).UntilGameOver();
+		p.ToFirstGame().UntilGameOver();
 		p.Printed();
 		p.Tap("Share", 3);
 		Assert.False(p.Shows("imageGameOver") || p.Shows("Retry"));
@@ -109,7 +109,7 @@ public class EarnTests
 	public void RetryShowsAnInterstitial()
 	{
 		using var p = new Play();
-		p.ToMenu().Tap("Tap Here").Tap("OK", 5).UntilGameOver();
+		p.ToFirstGame().UntilGameOver();
 		p.Printed();
 		p.Tap("Retry", 5);
 		Assert.Contains("[ads] interstitial shown", p.Printed());

@@ -9,7 +9,7 @@ public class LeaderboardTests
 	public void AGameOverReportsTheBestScoreAndAchievementsOneAtATime()
 	{
 		using var p = new Play();
-		p.ToMenu().Tap("Tap Here").Tap("OK", 5);
+		p.ToFirstGame();
 		p.Game.score = 250;
 		p.Printed();
 		var sent = new List<(int frame, string line)>();
@@ -30,7 +30,7 @@ public class LeaderboardTests
 	public void TheMenuButtonsShowTheBoardsAndAchievements()
 	{
 		using var p = new Play();
-		p.ToMenu().Tap("Tap Here").Tap("OK", 5).UntilGameOver().Do("wait 60").Tap("Menu");
+		p.ToFirstGame().UntilGameOver().Do("wait 60").Tap("Menu");
 		p.Printed();
 		p.Tap("imageGameCenter", 5);
 		var printed = p.Printed();

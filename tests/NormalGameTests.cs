@@ -69,7 +69,7 @@ public class ScoreRuleTests
 	public void BestScoreIsKeptOnlyWhenBeaten()
 	{
 		using var p = new Play();
-		p.ToMenu().Tap("Tap Here").Tap("OK", 5);
+		p.ToFirstGame();
 		p.Game.score = 100;
 		p.UntilGameOver();
 		int best = int.Parse(ValueAfter(p, "Best Score: "));
@@ -84,7 +84,7 @@ public class ScoreRuleTests
 	public void EveryTenthPlayEarnsACoin()
 	{
 		using var p = new Play();
-		p.ToMenu().Tap("Tap Here").Tap("OK", 5).UntilGameOver();
+		p.ToFirstGame().UntilGameOver();
 		for (int play = 2; play <= 10; play++)
 		{
 			Assert.Equal(0, p.Game.coins);

@@ -64,6 +64,9 @@ public class Play : IDisposable
 		return Tap("No", 90);
 	}
 
+	/// <summary>A new player's first normal game, past its help.</summary>
+	public Play ToFirstGame() => ToMenu().Tap("Tap Here").Tap("OK", 5);
+
 	/// <summary>From the menu, buys the coin pack on Earn's row at layout height y with the billing stand-in's pay switch, and returns to the menu.</summary>
 	public Play BuyCoins(int y)
 	{

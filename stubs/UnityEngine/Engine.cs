@@ -23,6 +23,15 @@ namespace UnityEngine
 		static readonly List<(int frame, Action action)> timers = new List<(int, Action)>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
+		/// <summary>A tester's DIR/NAME of key=value lines; null when there is none.</summary>
+		public static Dictionary<string, string> ReadDataFile(string name)
+		{
+			string file = Path.Combine(DataDir, name);
+			if (!File.Exists(file)) return null;
+			return File.ReadAllLines(file).Where(l => l.Contains('='))
+				.ToDictionary(l => l.Substring(0, l.IndexOf('=')).Trim(), l => l.Substring(l.IndexOf('=') + 1).Trim());
+		}
+
 		public static void Print(string line)
 		{
 			Output.Add(line);
