@@ -71,6 +71,15 @@ public class ScoreRuleTests
 		using var p = new Play();
 		p.ToFirstGame();
 		p.Game.score = 100;
+		// The next car passed makes it stage 7 (3 + 70 / 15), announced on the next text road tile.
+		bool announced = false;
+		for (int i = 0; i < 2000 && !announced; i++)
+		{
+			p.Steer(intoTraffic: false);
+			announced = p.Game.gameMap.transform.Cast<Transform>().Select(t => t.Find("Game3DText"))
+				.Any(t => t != null && t.gameObject.activeSelf && t.GetComponent<TextMesh>().text == "Stage 8");
+		}
+		Assert.True(announced);
 		p.UntilGameOver();
 		int best = int.Parse(ValueAfter(p, "Best Score: "));
 		Assert.True(best >= 100);

@@ -77,6 +77,22 @@ public class Play : IDisposable
 		return Tap("Menu");
 	}
 
+	int lastSteer = -1000;
+
+	/// <summary>One frame, first tapping to change lanes when the nearest oncoming car is in the wrong lane: the car's own lane to dodge it, the other to hit it.</summary>
+	public Play Steer(bool intoTraffic)
+	{
+		Vector3 car = Game.player_modelObj.model.transform.localPosition;
+		GameObject next = Game.obstacleList.Where(o => o && o.transform.localPosition.z < car.z - 4)
+			.OrderByDescending(o => o.transform.localPosition.z).FirstOrDefault();
+		if (next != null && ((next.transform.localPosition.x > 0) == (car.x > 0)) != intoTraffic && Engine.FrameCount > lastSteer + 60)
+		{
+			lastSteer = Engine.FrameCount;
+			return Do("tap 384 600");
+		}
+		return Do("wait 1");
+	}
+
 	/// <summary>Waits, with no input, until the game over panel shows.</summary>
 	public Play UntilGameOver()
 	{

@@ -95,19 +95,9 @@ public class BonusModeTests
 	public void CarnageGoesOnWhileEveryCarIsHitAndEndsWhenOnePassesUntouched()
 	{
 		using var p = InBonus(2);
-		// Steers into the lane of the nearest oncoming car until one is hit.
-		int steered = 0;
 		for (int i = 0; i < 8000 && !p.Game.obstacleList.Any(o => o && o.tag == "PLAYERHIT"); i++)
 		{
-			Vector3 car = p.Game.player_modelObj.model.transform.localPosition;
-			GameObject next = p.Game.obstacleList.Where(o => o && o.transform.localPosition.z < car.z - 4)
-				.OrderByDescending(o => o.transform.localPosition.z).FirstOrDefault();
-			if (next != null && (next.transform.localPosition.x > 0) != (car.x > 0) && i > steered + 60)
-			{
-				p.Do("tap 384 600");
-				steered = i;
-			}
-			p.Do("wait 1");
+			p.Steer(intoTraffic: true);
 			Assert.Equal(GAMEMODE.PLAYING_GAME, p.Game.gameStatus);
 		}
 		p.Do("wait 60");
