@@ -25,8 +25,8 @@ namespace Host
 			if (hash >= 0) line = line.Substring(0, hash);
 			string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length == 0) return true;
-			float[] n = w.Skip(1).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-			switch (w[0])
+			float[] n = w.Skip(1).Select(s => float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : float.NaN).ToArray();
+			switch (n.Any(float.IsNaN) ? "" : w[0])
 			{
 				case "wait":
 					for (int i = 0; i < (int)n[0]; i++) Engine.Frame();
@@ -69,6 +69,12 @@ namespace Host
 			foreach (GameObject go in Game.obstacleList.Where(g => g)) Engine.Print("obstacle " + Where(go));
 			foreach (GameObject go in Game.bonusList.Where(g => g)) Engine.Print("coin " + Where(go));
 			foreach (GameObject go in Game.sceneryList.Where(g => g)) Engine.Print("building " + Where(go));
+			foreach (Transform tile in Game.gameMap.transform.Cast<Transform>().Where(t => t.Find("Game3DText")?.gameObject.activeInHierarchy == true))
+				Engine.Print(string.Format(CultureInfo.InvariantCulture, "road text \"{0}\" {1:0.00}", tile.Find("Game3DText").GetComponent<TextMesh>().text, tile.position.z));
+			foreach (GameObject go in Game.selectList.Where(g => g)) Engine.Print("lineup " + Where(go));
+			if (Game.mainLight.activeInHierarchy) Engine.Print("light main");
+			Vector3 lights = Game.carHeadlights.transform.position;
+			if (Game.carHeadlights.activeInHierarchy) Engine.Print(string.Format(CultureInfo.InvariantCulture, "headlights {0:0.00} {1:0.00}", lights.x, lights.z));
 		}
 	}
 }

@@ -766,12 +766,13 @@ public partial class GameLogic : MonoBehaviour {
 	void Update()
 	{
 		// Order in PLAYING_GAME matters. Input is read first, then Logic spawns objects and tests
-		// collisions, then everything moves for this frame.
+		// collisions, then everything moves for this frame unless Logic ended the game.
 		switch(gameStatus)
 		{
 			case GAMEMODE.MAIN_MENU:	break;
 			case GAMEMODE.PLAYING_GAME:	PlayerInput();
 										Logic();
+										if(gameStatus != GAMEMODE.PLAYING_GAME)break;
 										MovePlayer();
 										MoveRoad();
 										MoveObjects();
@@ -1018,8 +1019,9 @@ public partial class GameLogic : MonoBehaviour {
 	// Menu Vehicle selection
 	void deleteSelectVehicles()
 	{
-		// Undoes createSelectVehicles: scenery is rebuilt, lineup models are destroyed, and the
-		// container is re-centred.
+		// Undoes createSelectVehicles: scenery is rebuilt, lineup models are destroyed, the
+		// container is re-centred and the stored vehicle is selected again.
+		selectedVehicle = CryptoPlayerPrefs.GetInt("selectedVehicle", 0);
 		create1stScenery();
 		for(int i=0;i<selectList.Count;i++)
 		{

@@ -467,9 +467,9 @@ public partial class GameLogic : MonoBehaviour {
 				if(GUI.Button (new Rect(v.x, v.y, v.z, v.w),imageBonusGame1))
 				{
 					gameSoundScript.playStopSound(gameSoundScript.audioButtonPositive, true, 0.0f);
-					// Bonus modes start only once unlocked. Otherwise the unlock offer (codes 11
-					// to 13) is shown.
-					if(bonus1IsOn == 1)
+					// Bonus modes start once bought or played for (1000, 2000 or 3000 plays).
+					// Otherwise the unlock offer (codes 11 to 13) is shown.
+					if(bonus1IsOn == 1 || timesPlayed >= 1000)
 					{
 						setGameType(GAMETYPE.BONUS1);
 						kiiCloudScript.kiiEventPlayBonus1();
@@ -488,7 +488,7 @@ public partial class GameLogic : MonoBehaviour {
 				if(GUI.Button (new Rect(v.x, v.y, v.z, v.w),imageBonusGame2))
 				{
 					gameSoundScript.playStopSound(gameSoundScript.audioButtonPositive, true, 0.0f);
-					if(bonus2IsOn == 1)
+					if(bonus2IsOn == 1 || timesPlayed >= 2000)
 					{
 						setGameType(GAMETYPE.BONUS2);
 						kiiCloudScript.kiiEventPlayBonus2();
@@ -509,7 +509,7 @@ public partial class GameLogic : MonoBehaviour {
 				if(GUI.Button (new Rect(v.x, v.y, v.z, v.w),imageBonusGame3))
 				{
 					gameSoundScript.playStopSound(gameSoundScript.audioButtonPositive, true, 0.0f);
-					if(bonus3IsOn == 1)
+					if(bonus3IsOn == 1 || timesPlayed >= 3000)
 					{
 						setGameType(GAMETYPE.BONUS3);
 						kiiCloudScript.kiiEventPlayBonus3();
@@ -884,7 +884,8 @@ public partial class GameLogic : MonoBehaviour {
 				GUI.color = new Color(1.0f, 1.0f, 1.0f, 0.9f);
 				Vector4 v = animHudVect(rectAboutBoxS, rectAboutBox);
 				GUI.DrawTexture (new Rect(v.x, v.y, v.z,v.w), imageSB);
-			
+				// While the language list is up only its buttons answer.
+				if(smartLanguages.showLanguageScreen)break;
 				v = animHudVect(rectEarnMenuBS,rectEarnMenuB);
 				if(GUI.Button(new Rect(v.x - 10, v.y, v.z+20, v.w), smartLanguages.getText("ZiggyRoad.Menu"), styleButtonEarn))
 				{

@@ -542,7 +542,7 @@ public partial class GameLogic : MonoBehaviour {
                                 Vector2 direction = touch.position - fingerStartPos;
                                 Vector2 swipeType = Vector2.zero;
 								
-                                if (Mathf.Abs(direction.x) > Mathf.Sign(direction.y))
+                                if (Mathf.Abs(direction.x) > Mathf.Abs(direction.y))
                                 {
                                     swipeType = Vector2.right * Mathf.Sign(direction.x);	// Left/Right
 									if(swipeType.x > 0)

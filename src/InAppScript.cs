@@ -15,6 +15,7 @@ public class InAppScript : MonoBehaviour
 
 	private bool firstUpdate;
 	public bool shouldUpdateItunes;
+	private bool listening;
 
 	void Start ()
 	{
@@ -47,15 +48,19 @@ public class InAppScript : MonoBehaviour
 			shouldUpdateItunes=false;
 			print("GoogleIABManager LISTEN ******************************");
 			
-			GoogleIABManager.billingSupportedEvent += billingSupportedEvent;
-			GoogleIABManager.billingNotSupportedEvent += billingNotSupportedEvent;
-			GoogleIABManager.queryInventorySucceededEvent +=  queryInventorySucceededEvent;
-			GoogleIABManager.queryInventoryFailedEvent += queryInventoryFailedEvent;
-			GoogleIABManager.purchaseCompleteAwaitingVerificationEvent += purchaseCompleteAwaitingVerificationEvent;
-			GoogleIABManager.purchaseSucceededEvent += purchaseSucceededEvent;
-			GoogleIABManager.purchaseFailedEvent += purchaseFailedEvent;
-			GoogleIABManager.consumePurchaseSucceededEvent += consumePurchaseSucceededEvent;
-			GoogleIABManager.consumePurchaseFailedEvent += consumePurchaseFailedEvent;
+			// The handlers are added at the first call only; later sign-ins call this again.
+			if(!listening){
+				listening=true;
+				GoogleIABManager.billingSupportedEvent += billingSupportedEvent;
+				GoogleIABManager.billingNotSupportedEvent += billingNotSupportedEvent;
+				GoogleIABManager.queryInventorySucceededEvent +=  queryInventorySucceededEvent;
+				GoogleIABManager.queryInventoryFailedEvent += queryInventoryFailedEvent;
+				GoogleIABManager.purchaseCompleteAwaitingVerificationEvent += purchaseCompleteAwaitingVerificationEvent;
+				GoogleIABManager.purchaseSucceededEvent += purchaseSucceededEvent;
+				GoogleIABManager.purchaseFailedEvent += purchaseFailedEvent;
+				GoogleIABManager.consumePurchaseSucceededEvent += consumePurchaseSucceededEvent;
+				GoogleIABManager.consumePurchaseFailedEvent += consumePurchaseFailedEvent;
+			}
 			
 			initGoogleIAB();		
 		}

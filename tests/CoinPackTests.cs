@@ -30,6 +30,9 @@ public class CoinPackTests
 	public void APaidPackAddsItsCoinsForGood()
 	{
 		using var p = OnEarnWithPrices();
+		// A Facebook login from Earn signs in a second time.
+		File.WriteAllText(Path.Combine(p.Data, "facebook.txt"), "first_name=Ann\n");
+		p.Do("tap 640 320", "wait 150").Tap("Cancel");
 		GoogleIAB.testPurchasesPay = true;
 		p.Do("tap 640 560", "wait 30");
 		Assert.True(p.Shows("Purchase successful"));

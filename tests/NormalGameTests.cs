@@ -33,6 +33,11 @@ public class NormalGameTests
 		Assert.Contains(p.Game.pavementList, o => o && o.name == "prop_Model_lamp(Clone)" && o.transform.position.x < 0 && o.transform.position.z < -20);
 		Assert.Contains(p.Game.pavementList, o => o && o.name.StartsWith("people_") && o.transform.position.x < 0 && o.transform.position.z < -20);
 		p.Printed();
+		// The world stops moving in the frame of the crash.
+		float[] Zs() => p.Game.obstacleList.Where(o => o).Select(o => o.transform.position.z).ToArray();
+		float[] zs;
+		do { zs = Zs(); p.Do("wait 1"); } while (p.Game.gameStatus == GAMEMODE.PLAYING_GAME);
+		Assert.Equal(zs, Zs());
 		p.UntilGameOver();
 		Assert.Contains("[audio] audioCrash", p.Printed());
 		Assert.True(p.Shows("Score: ") && p.Shows("Best Score: ") && p.Shows("imageGameOver"));

@@ -51,7 +51,9 @@ public class SwitchTests
 		using var p = new Play();
 		p.ToMenu().Tap("imageAbout");
 		Assert.True(p.Shows("imageSB") && p.Shows("Menu"));
-		p.Tap("Language", 5).Tap("日本語", 5);
+		p.Tap("Language", 5);
+		Assert.False(p.Shows("Menu"));
+		p.Tap("日本語", 5);
 		Assert.False(p.Game.smartLanguages.showLanguageScreen);
 		p.Tap("メニュー").Tap("ここをタップ");
 		Assert.Equal(40, p.Game.styleButton.fontSize);

@@ -17,6 +17,7 @@ public class VehicleTests
 		p.ToMenu().Tap("imagePurchase");
 		Assert.Equal(29, p.Game.selectList.Count);
 		Swipe(p, toNext: false);
+		p.Do("swipe 384 400 384 700", "wait 30");
 		Assert.Equal(0, p.Game.selectedVehicle);
 		Swipe(p, toNext: true, times: 30);
 		Assert.Equal(28, p.Game.selectedVehicle);
@@ -24,7 +25,9 @@ public class VehicleTests
 		Assert.Equal(1, p.Game.selectedVehicle);
 		p.Tap("Purchase (50) Coins");
 		Assert.Equal(GAMEMODE.EARN, p.Game.gameStatus);
+		Assert.Equal(0, p.Game.selectedVehicle);
 		p.Tap("Menu").BuyCoins(560).Tap("imagePurchase");
+		Swipe(p, toNext: true);
 		p.Tap("Purchase (50) Coins");
 		Assert.Equal(GAMEMODE.MAIN_MENU, p.Game.gameStatus);
 		Assert.Equal(50, p.Game.coins);
@@ -72,6 +75,18 @@ public class BonusModeTests
 		p.Start();
 		p.Do("wait 90").Tap("imageBonusGame2", 5);
 		Assert.Equal(GAMETYPE.BONUS2, p.Game.gameType);
+		Assert.Equal(GAMEMODE.PLAYING_GAME, p.Game.gameStatus);
+	}
+
+	[Fact]
+	public void AModeUnlocksOnceTimesPlayedReachesItsMark()
+	{
+		using var p = new Play();
+		PlayerPrefs.SetInt("timesPlayed", 999);
+		PlayerPrefs.Save();
+		p.Start();
+		p.ToFirstGame().UntilGameOver().Tap("Menu").Tap("imageBonusGame1").Tap("OK", 5);
+		Assert.Equal(GAMETYPE.BONUS1, p.Game.gameType);
 		Assert.Equal(GAMEMODE.PLAYING_GAME, p.Game.gameStatus);
 	}
 

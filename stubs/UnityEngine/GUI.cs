@@ -44,7 +44,7 @@ namespace UnityEngine
 		static GUISkin current, builtIn = new GUISkin { name = "default" };
 		static Vector2? click;
 		/// <summary>What the last frame drew, a line each in drawing order.</summary>
-		public static List<string> Drawn { get; private set; } = new List<string>();
+		public static List<string> Drawn => drawing;
 		static List<string> drawing = new List<string>();
 
 		public static GUISkin skin { get => current ?? builtIn; set => current = value; }
@@ -55,13 +55,11 @@ namespace UnityEngine
 		{
 			current = null;
 			builtIn = new GUISkin { name = "default" };
-			Drawn = new List<string>();
 			drawing = new List<string>();
 		}
 
 		internal static void BeginFrame(Vector2? frameClick)
 		{
-			Drawn = drawing;
 			drawing = new List<string>();
 			click = frameClick;
 			matrix = Matrix4x4.identity;
