@@ -69,12 +69,12 @@ namespace Host
 			foreach (GameObject go in Game.obstacleList.Where(g => g)) Engine.Print("obstacle " + Where(go));
 			foreach (GameObject go in Game.bonusList.Where(g => g)) Engine.Print("coin " + Where(go));
 			foreach (GameObject go in Game.sceneryList.Where(g => g)) Engine.Print("building " + Where(go));
-			foreach (Transform tile in Game.gameMap.transform.Cast<Transform>().Where(t => t.Find("Game3DText")?.gameObject.activeInHierarchy == true))
-				Engine.Print(string.Format(CultureInfo.InvariantCulture, "road text \"{0}\" {1:0.00}", tile.Find("Game3DText").GetComponent<TextMesh>().text, tile.position.z));
+			foreach (Transform text in Game.gameMap.transform.Cast<Transform>().Select(t => t.Find("Game3DText")).Where(t => t && t.gameObject.activeInHierarchy))
+				Engine.Print(string.Format(CultureInfo.InvariantCulture, "road text \"{0}\" {1:0.00}", text.GetComponent<TextMesh>().text, text.position.z));
 			foreach (GameObject go in Game.selectList.Where(g => g)) Engine.Print("lineup " + Where(go));
 			if (Game.mainLight.activeInHierarchy) Engine.Print("light main");
-			Vector3 lights = Game.carHeadlights.transform.position;
-			if (Game.carHeadlights.activeInHierarchy) Engine.Print(string.Format(CultureInfo.InvariantCulture, "headlights {0:0.00} {1:0.00}", lights.x, lights.z));
+			Transform lights = Game.carHeadlights.transform;
+			if (lights.gameObject.activeInHierarchy) Engine.Print(string.Format(CultureInfo.InvariantCulture, "headlights {0:0.00} {1:0.00}", lights.position.x, lights.position.z));
 		}
 	}
 }
