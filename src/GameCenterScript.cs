@@ -285,6 +285,7 @@ public class GameCenterScript : MonoBehaviour
 	{
 		// Progress is the count divided by 10. For example, 250 gives 25.
 		float progress = timesToSend / 10;
+		sendStatus = SEND_STATUS.SENDING;
 		sendTheAchievement5 = false;
 		
 		Social.ReportProgress(ACH_ZIGGYACHIEVEMENT5, progress, (bool result) =>

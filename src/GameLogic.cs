@@ -809,7 +809,7 @@ public partial class GameLogic : MonoBehaviour {
 		// stops the same tap from also pressing a button on the new screen.
 		if(waitUp)
 		{
-			if(Input.touchCount == 0 && !Input.GetMouseButtonDown(0))
+			if(Input.touchCount == 0 && !Input.GetMouseButton(0))
 			{
 				waitUp = false;
 			}

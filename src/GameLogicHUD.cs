@@ -44,6 +44,7 @@ public partial class GameLogic : MonoBehaviour {
 					messOn = -1;
 					messOff = false;
 				}
+				else drawMessageBox();
 				return;
 			}
 			else

@@ -51,7 +51,7 @@ public partial class GameLogic : MonoBehaviour {
 		// Ignores input until the tap that started the run is released.
 		if(waitUp)
 		{
-			if(Input.touchCount == 0 && !Input.GetMouseButtonDown(0))
+			if(Input.touchCount == 0 && !Input.GetMouseButton(0))
 			{
 				waitUp = false;
 			}
@@ -629,7 +629,7 @@ public partial class GameLogic : MonoBehaviour {
 		else
 		if(selectedVehicle>=1 && selectedVehicle<=21)adj = 0.1f;
 		else
-		if(selectedVehicle>=22 && selectedVehicle<=24)adj = 0.2f;
+		if(selectedVehicle==22 || selectedVehicle==24)adj = 0.2f;
 		else
 		if(selectedVehicle==23)adj = 0.3f;
 		else

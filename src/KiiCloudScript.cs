@@ -15,6 +15,8 @@ public class KiiCloudScript : MonoBehaviour
     public bool userLoggedIn;
     public string kiiUsername;
     public FacebookScript facebookScript;
+    // True while a pseudo registration or a stored-token login is on its way.
+    private bool signInPending;
 
     private void Start()
     {
@@ -123,10 +125,12 @@ public class KiiCloudScript : MonoBehaviour
         if (userLoggedIn) return;
         {
             var stored_AccessToken = CryptoPlayerPrefs.GetString("usertoken");
+            signInPending = !string.IsNullOrEmpty(stored_AccessToken);
             if (!string.IsNullOrEmpty(stored_AccessToken))
                 KiiUser.LoginWithToken(stored_AccessToken,
                     delegate(KiiUser user, Exception e)
                     {
+                        signInPending = false;
                         if (e != null)
                         {
                             // A token that is rejected is cleared first, so userCreatePseudo
@@ -180,8 +184,10 @@ public class KiiCloudScript : MonoBehaviour
         if (string.IsNullOrEmpty(stored_token))
         {
             var userFields = createUserFields(2);
+            signInPending = true;
             KiiUser.RegisterAsPseudoUser(userFields, delegate(KiiUser pseudoUser, Exception e)
             {
+                signInPending = false;
                 if (e != null)
                 {
                     loginScript.loginStatusKII = LOGIN_KII.LOGGEDIN_ERR_PSE;
@@ -507,12 +513,13 @@ public class KiiCloudScript : MonoBehaviour
 
     /// <summary>
     /// Returns true when the event must be skipped. A missing sign-in starts registration, but that
-    /// is asynchronous, so the event that triggered it is still dropped.
+    /// is asynchronous, so the event that triggered it is still dropped. No second one starts while a
+    /// sign-in is on its way.
     /// </summary>
     private bool startEvent()
     {
         if (!internetOn) return true;
-        if (!userLoggedIn) userCreatePseudo();
+        if (!userLoggedIn && !signInPending && loginScript.loginStatusKII != LOGIN_KII.INIT_FB) userCreatePseudo();
         return !userLoggedIn;
     }
 
