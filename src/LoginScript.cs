@@ -100,16 +100,16 @@ public class LoginScript : MonoBehaviour
         if (gameLogic.gameStatus != GAMEMODE.MAIN_MENU && gameLogic.gameStatus != GAMEMODE.EARN) return;
         if (gameLogic.smartLanguages.showLanguageScreen) return;
         GUI.skin = skin;
-        var num = 1024f;
-        var num2 = 768f;
-        var num3 = Screen.height;
-        var num4 = Screen.width;
-        // The GUI is laid out for 768x1024. Height is scaled by num5 and width by num6; a
+        var layoutHeight = 1024f;
+        var layoutWidth = 768f;
+        var screenHeight = Screen.height;
+        var screenWidth = Screen.width;
+        // The GUI is laid out for 768x1024. Height is scaled by scaleY and width by scaleX; a
         // 1536x2048 screen gives a scale of 2 on both axes.
-        var num5 = num3 / num;
-        var num6 = num4 / num2;
+        var scaleY = screenHeight / layoutHeight;
+        var scaleX = screenWidth / layoutWidth;
         GUI.matrix = Matrix4x4.TRS(new Vector3(0f, 0f, 0f), Quaternion.identity,
-            new Vector3(num6, num5, 1f));
+            new Vector3(scaleX, scaleY, 1f));
         GUI.color = new Color(1f, 1f, 1f, 1f);
         if (loMessOn != -1)
         {
@@ -129,16 +129,16 @@ public class LoginScript : MonoBehaviour
             }
             gameLogic.messAnimPos += Time.deltaTime / 1f;
             if (gameLogic.messAnimPos > 1f) gameLogic.messAnimPos = 1f;
-            var vector = default(Vector4);
-            var num7 = 50;
+            Vector4 vector;
+            var textSize = 50;
             // Languages other than English use a font 10 points smaller, 40 instead of 50,
             // presumably so longer translations fit.
-            if (gameLogic.smartLanguages.whichLanguage != "en") num7 -= 10;
-            GUI.skin.label.fontSize = num7;
-            num7 = (gameLogic.styleButton.fontSize = num7);
-            num7 = (GUI.skin.button.fontSize = num7);
-            num7 = (GUI.skin.box.fontSize = num7);
-            gameLogic.styleButtonEarn.fontSize = num7 - 6;
+            if (gameLogic.smartLanguages.whichLanguage != "en") textSize -= 10;
+            GUI.skin.label.fontSize = textSize;
+            gameLogic.styleButton.fontSize = textSize;
+            GUI.skin.button.fontSize = textSize;
+            GUI.skin.box.fontSize = textSize;
+            gameLogic.styleButtonEarn.fontSize = textSize - 6;
             if (loMessOn == 200)
             {
                 gameLogic.drawMessageBox();

@@ -47,30 +47,27 @@ public class MusicScript : MonoBehaviour
 
     public void muteMusic(bool mute)
     {
-        foreach (var transform in gameMusicObj.transform)
+        foreach (Transform music in gameMusicObj.transform)
         {
-            var transform2 = (Transform) transform;
-            transform2.gameObject.audio.mute = mute;
+            music.gameObject.audio.mute = mute;
         }
     }
 
     public void musicOff()
     {
-        foreach (var transform in gameMusicObj.transform)
+        foreach (Transform music in gameMusicObj.transform)
         {
-            var transform2 = (Transform) transform;
-            transform2.gameObject.SetActive(false);
+            music.gameObject.SetActive(false);
         }
     }
 
     public void updateMusic()
     {
-        foreach (var transform in gameMusicObj.transform)
+        foreach (Transform music in gameMusicObj.transform)
         {
-            var transform2 = (Transform) transform;
             // Finished clips are turned off every frame. This is what lets playStopMusic and
             // startMainMenuMusic restart them.
-            if (!transform2.gameObject.audio.isPlaying) transform2.gameObject.SetActive(false);
+            if (!music.gameObject.audio.isPlaying) music.gameObject.SetActive(false);
         }
     }
 
@@ -78,9 +75,9 @@ public class MusicScript : MonoBehaviour
     {
         musicOff();
         // Random.Range with integers excludes the upper bound, so this picks 0, 1 or 2.
-        var num = Random.Range(0, 3);
-        if (num == 0) playStopMusic(musicGame1, true);
-        else if (num == 1) playStopMusic(musicGame2, true);
+        var track = Random.Range(0, 3);
+        if (track == 0) playStopMusic(musicGame1, true);
+        else if (track == 1) playStopMusic(musicGame2, true);
         else playStopMusic(musicGame3, true);
     }
 
