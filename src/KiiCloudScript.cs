@@ -39,7 +39,7 @@ public class KiiCloudScript : MonoBehaviour
     }
 
     /// <summary>
-    /// A lost connection also clears userLoggedIn, so startEvent tries to sign in again once the
+    /// A lost connection also clears userLoggedIn, so skipEvent tries to sign in again once the
     /// network returns.
     /// </summary>
     public void checkInternet()
@@ -91,26 +91,20 @@ public class KiiCloudScript : MonoBehaviour
             userLoggedIn = true;
             // Gender and age events are sent only after the profile update succeeds; empty or
             // "unknown" values send nothing.
-            var valueOrDefault = facebookScript.profile["gender"];
-            if (string.IsNullOrEmpty(valueOrDefault))
+            var gender = facebookScript.profile["gender"];
+            if (!string.IsNullOrEmpty(gender) && gender != "unknown")
             {
-            }
-            else if (valueOrDefault != "unknown")
-            {
-                if (valueOrDefault == "male") kiiEventMale();
+                if (gender == "male") kiiEventMale();
                 else kiiEventFemale();
             }
-            var valueOrDefault2 = facebookScript.profile["age_range_min"];
-            if (string.IsNullOrEmpty(valueOrDefault2))
-            {
-            }
-            else if (valueOrDefault2 != "unknown")
+            var ageRangeMin = facebookScript.profile["age_range_min"];
+            if (!string.IsNullOrEmpty(ageRangeMin) && ageRangeMin != "unknown")
             {
                 // int.Parse throws on text that is not a number. Under 18 counts as 0-17, 18 to 21
                 // as 18-21, and 22 or more as 21Plus; for example 21 gives the 18-21 event.
-                var num = int.Parse(valueOrDefault2);
-                if (num < 18) kiiEventAge0to17();
-                else if (num <= 21) kiiEventAge18to21();
+                var ageMin = int.Parse(ageRangeMin);
+                if (ageMin < 18) kiiEventAge0to17();
+                else if (ageMin <= 21) kiiEventAge18to21();
                 else kiiEventAge21Plus();
             }
         });
@@ -123,51 +117,49 @@ public class KiiCloudScript : MonoBehaviour
     private void userLoginPseudo()
     {
         if (userLoggedIn) return;
-        {
-            var stored_AccessToken = CryptoPlayerPrefs.GetString("usertoken");
-            signInPending = !string.IsNullOrEmpty(stored_AccessToken);
-            if (!string.IsNullOrEmpty(stored_AccessToken))
-                KiiUser.LoginWithToken(stored_AccessToken,
-                    delegate(KiiUser user, Exception e)
+        var stored_AccessToken = CryptoPlayerPrefs.GetString("usertoken");
+        signInPending = !string.IsNullOrEmpty(stored_AccessToken);
+        if (!string.IsNullOrEmpty(stored_AccessToken))
+            KiiUser.LoginWithToken(stored_AccessToken,
+                delegate(KiiUser user, Exception e)
+                {
+                    signInPending = false;
+                    if (e != null)
                     {
-                        signInPending = false;
-                        if (e != null)
-                        {
-                            // A token that is rejected is cleared first, so userCreatePseudo
-                            // registers a new user and does not loop on the bad token.
-                            CryptoPlayerPrefs.SetString("usertoken", string.Empty);
-                            CryptoPlayerPrefs.Save();
-                            userCreatePseudo();
-                            return;
-                        }
-                        userLoggedIn = true;
-                        var fields2 = createUserFields(2);
-                        // The profile is refreshed only for pseudo users. For any other user the
-                        // login state stays INIT_PSE even though userLoggedIn is already true.
-                        if (KiiUser.CurrentUser.IsPseudoUser)
-                        {
-                            var currentUser = KiiUser.CurrentUser;
-                            currentUser.Update(fields2,
-                                delegate(KiiUser user2, Exception e4)
+                        // A token that is rejected is cleared first, so userCreatePseudo
+                        // registers a new user and does not loop on the bad token.
+                        CryptoPlayerPrefs.SetString("usertoken", string.Empty);
+                        CryptoPlayerPrefs.Save();
+                        userCreatePseudo();
+                        return;
+                    }
+                    userLoggedIn = true;
+                    var userFields = createUserFields(2);
+                    // The profile is refreshed only for pseudo users. For any other user the
+                    // login state stays INIT_PSE even though userLoggedIn is already true.
+                    if (KiiUser.CurrentUser.IsPseudoUser)
+                    {
+                        var currentUser = KiiUser.CurrentUser;
+                        currentUser.Update(userFields,
+                            delegate(KiiUser user2, Exception e1)
+                            {
+                                if (e1 != null)
                                 {
-                                    if (e4 != null)
-                                    {
-                                        // userLoggedIn was set before this update. It is reset
-                                        // here so the next analytics call tries to sign in again.
-                                        userLoggedIn = false;
-                                        loginScript.loginStatusKII = LOGIN_KII.LOGGEDIN_ERR_PSE;
-                                        return;
-                                    }
-                                    loginScript.loginStatusKII = LOGIN_KII.LOGGEDIN_OK_PSE;
-                                });
-                        }
-                    });
-            else userCreatePseudo();
-        }
+                                    // userLoggedIn was set before this update. It is reset
+                                    // here so the next analytics call tries to sign in again.
+                                    userLoggedIn = false;
+                                    loginScript.loginStatusKII = LOGIN_KII.LOGGEDIN_ERR_PSE;
+                                    return;
+                                }
+                                loginScript.loginStatusKII = LOGIN_KII.LOGGEDIN_OK_PSE;
+                            });
+                    }
+                });
+        else userCreatePseudo();
     }
 
     /// <summary>
-    /// This method is public and is also called from startEvent, so it checks the network itself
+    /// This method is public and is also called from skipEvent, so it checks the network itself
     /// and does not depend on checkInternet.
     /// </summary>
     public void userCreatePseudo()
@@ -212,81 +204,54 @@ public class KiiCloudScript : MonoBehaviour
     private UserFields createUserFields(int type)
     {
         var kii_fields = new UserFields();
-        var text = CryptoPlayerPrefs.GetString("username", string.Empty);
-        if (string.IsNullOrEmpty(text)) text = SystemInfo.deviceName;
-        if (string.IsNullOrEmpty(text)) text = "Unknown";
-        if (text.Length < 4) text = "Kii " + text;
-        if (text.Length > 49) text = text.Substring(0, 49);
+        var userName = CryptoPlayerPrefs.GetString("username", string.Empty);
+        if (string.IsNullOrEmpty(userName)) userName = SystemInfo.deviceName;
+        if (string.IsNullOrEmpty(userName)) userName = "Unknown";
+        if (userName.Length < 4) userName = "Kii " + userName;
+        if (userName.Length > 49) userName = userName.Substring(0, 49);
         if (type == 2)
         {
-            kii_fields.Displayname = text;
-            kiiUsername = text;
+            kii_fields.Displayname = userName;
+            kiiUsername = userName;
         }
         else
         {
-            var valueOrDefault = facebookScript.profile["email"];
-            if (string.IsNullOrEmpty(valueOrDefault))
-            {
-            }
-            else kii_fields["email"] = valueOrDefault;
-            var valueOrDefault2 = facebookScript.profile["age_range_max"];
-            if (string.IsNullOrEmpty(valueOrDefault2))
-            {
-            }
-            else kii_fields["age_range_max"] = valueOrDefault2;
-            var valueOrDefault3 = facebookScript.profile["gender"];
-            if (string.IsNullOrEmpty(valueOrDefault3))
-            {
-            }
-            else kii_fields["gender"] = valueOrDefault3;
-            var valueOrDefault4 = facebookScript.profile["first_name"];
-            if (string.IsNullOrEmpty(valueOrDefault4))
-            {
-            }
-            else kii_fields["first_name"] = valueOrDefault4;
-            var valueOrDefault5 = facebookScript.profile["last_name"];
-            if (string.IsNullOrEmpty(valueOrDefault5))
-            {
-            }
-            else kii_fields["last_name"] = valueOrDefault5;
+            var email = facebookScript.profile["email"];
+            if (!string.IsNullOrEmpty(email)) kii_fields["email"] = email;
+            var ageRangeMax = facebookScript.profile["age_range_max"];
+            if (!string.IsNullOrEmpty(ageRangeMax)) kii_fields["age_range_max"] = ageRangeMax;
+            var gender = facebookScript.profile["gender"];
+            if (!string.IsNullOrEmpty(gender)) kii_fields["gender"] = gender;
+            var firstName = facebookScript.profile["first_name"];
+            if (!string.IsNullOrEmpty(firstName)) kii_fields["first_name"] = firstName;
+            var lastName = facebookScript.profile["last_name"];
+            if (!string.IsNullOrEmpty(lastName)) kii_fields["last_name"] = lastName;
             // When either name is missing, the display name still includes the space, for example
             // " Smith".
-            kii_fields.Displayname = valueOrDefault4 + " " + valueOrDefault5;
-            kiiUsername = valueOrDefault4 + " " + valueOrDefault5;
+            kii_fields.Displayname = firstName + " " + lastName;
+            kiiUsername = firstName + " " + lastName;
         }
         // The "location" field holds the system language name, not a place.
-        var text2 = Application.systemLanguage.ToString();
-        if (string.IsNullOrEmpty(text2))
-        {
-        }
-        else kii_fields["location"] = text2;
-        var activeModel = SystemInfo.deviceModel;
-        if (string.IsNullOrEmpty(activeModel))
-        {
-        }
-        else kii_fields["deviceModel"] = activeModel;
-        var text3 = SystemInfo.operatingSystem;
-        if (string.IsNullOrEmpty(text3))
-        {
-        }
-        else kii_fields["operatingSystem"] = text3;
+        var language = Application.systemLanguage.ToString();
+        if (!string.IsNullOrEmpty(language)) kii_fields["location"] = language;
+        var deviceModel = SystemInfo.deviceModel;
+        if (!string.IsNullOrEmpty(deviceModel)) kii_fields["deviceModel"] = deviceModel;
+        var operatingSystem = SystemInfo.operatingSystem;
+        if (!string.IsNullOrEmpty(operatingSystem)) kii_fields["operatingSystem"] = operatingSystem;
         // The time is written with DateTime.Now and the current culture format, so the text of
         // lastLogin depends on the device's locale.
-        var text4 = DateTime.Now.ToString();
-        if (string.IsNullOrEmpty(text4))
-        {
-        }
-        else kii_fields["lastLogin"] = text4;
+        var lastLogin = DateTime.Now.ToString();
+        if (!string.IsNullOrEmpty(lastLogin)) kii_fields["lastLogin"] = lastLogin;
         return kii_fields;
     }
 
     /// <summary>
-    /// Every event method follows the same pattern: return when startEvent says sign-in is not
+    /// Every event method follows the same pattern: return when skipEvent says sign-in is not
     /// ready, send a count of 1, add the display name when a user exists, then upload.
     /// </summary>
     public void kiiEventPlay()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedPlay");
         kiiEvent["buttonPlay"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -295,7 +260,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventPlayBonus1()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedBonus1");
         kiiEvent["buttonBonus1"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -304,7 +269,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventPlayBonus2()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedBonus2");
         kiiEvent["buttonBonus2"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -313,7 +278,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventPlayBonus3()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedBonus3");
         kiiEvent["buttonBonus3"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -322,7 +287,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventEarn()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedEarn");
         kiiEvent["buttonEarn"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -331,7 +296,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventEarnPressedRVideo()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedEarnRVideo");
         kiiEvent["buttonEarnRVideo"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -340,7 +305,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventEarnPressedRefer()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedEarnRefer");
         kiiEvent["buttonEarnRefer"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -349,7 +314,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventEarnPressedShare()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedEarnShare");
         kiiEvent["buttonEarnShare"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -358,7 +323,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventEarnPressedRate()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedEarnRate");
         kiiEvent["buttonEarnRate"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -367,7 +332,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventEarnPressed100()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedEarn100");
         kiiEvent["buttonEarn100"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -376,7 +341,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventEarnPressed200()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedEarn200");
         kiiEvent["buttonEarn200"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -385,7 +350,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventEarnPressed500()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedEarn500");
         kiiEvent["buttonEarn500"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -394,7 +359,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventEarnPressed1500()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedEarn1500");
         kiiEvent["buttonEarn1500"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -403,7 +368,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventGameOver(int score)
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("gameOver");
         kiiEvent["gameOverScore"] = score;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -413,7 +378,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventSelectedVehicle(int vehicle)
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("selectedVehicle");
         kiiEvent["selectedVehicleNo"] = vehicle;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -423,7 +388,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventPressedShare()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("pressedShare");
         kiiEvent["buttonShare"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -432,7 +397,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventMale()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("loginMale");
         kiiEvent["buttonMale"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -441,7 +406,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventFemale()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("loginFemale");
         kiiEvent["buttonFemale"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -450,7 +415,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventAge0to17()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("login0to17");
         kiiEvent["button0to17"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -459,7 +424,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventAge18to21()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("login18to21");
         kiiEvent["button18to21"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -468,7 +433,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventAge21Plus()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("login21Plus");
         kiiEvent["button21Plus"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -477,7 +442,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventAge35to44()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("login35to44");
         kiiEvent["button35to44"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -486,7 +451,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventAge45to54()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("login45to54");
         kiiEvent["button45to54"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -495,7 +460,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventAge55to64()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("login55to64");
         kiiEvent["button55to64"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -504,7 +469,7 @@ public class KiiCloudScript : MonoBehaviour
 
     public void kiiEventAge65Plus()
     {
-        if (startEvent()) return;
+        if (skipEvent()) return;
         KiiEvent kiiEvent = KiiAnalytics.NewEvent("login65Plus");
         kiiEvent["button65Plus"] = 1;
         if (KiiUser.CurrentUser != null) kiiEvent["userName"] = KiiUser.CurrentUser.Displayname;
@@ -516,7 +481,7 @@ public class KiiCloudScript : MonoBehaviour
     /// is asynchronous, so the event that triggered it is still dropped. No second one starts while a
     /// sign-in is on its way.
     /// </summary>
-    private bool startEvent()
+    private bool skipEvent()
     {
         if (!internetOn) return true;
         if (!userLoggedIn && !signInPending && loginScript.loginStatusKII != LOGIN_KII.INIT_FB) userCreatePseudo();
