@@ -10,8 +10,7 @@ using System.Text;
 /// </summary>
 public enum GAMEMODE {NONE, MAIN_MENU,PLAYING_GAME,FINISHED_GAME, PURCHASE_VEHICLE, EARN, ABOUT};
 /// <summary>
-/// Keep this order. Several checks cast gameType to int and compare it with 0 to mean NORMAL, and
-/// setGameStatus stores the index "0".."3" in firstPlay.
+/// Keep this order: setGameStatus stores the index "0".."3" of each mode played in firstPlay.
 /// </summary>
 public enum GAMETYPE {NORMAL,BONUS1,BONUS2,BONUS3};
 #endregion
@@ -795,16 +794,15 @@ public partial class GameLogic : MonoBehaviour {
 	void OnGUI()
 	{
 		GUI.skin = skin;
-		// The GUI is laid out for 768x1024. rh scales x and rw scales y, so a 1536x2048 screen
-		// draws at 2x on both axes.
+		// The GUI is laid out for 768x1024, so a 1536x2048 screen draws at 2x on both axes.
 		float w = 768;
 		float h = 1024;
-		float ss = Screen.height;
-		float ww = Screen.width;
-		float rw = ss/h;
-		float rh = ww/w;
+		float screenHeight = Screen.height;
+		float screenWidth = Screen.width;
+		float scaleY = screenHeight/h;
+		float scaleX = screenWidth/w;
 		
-		GUI.matrix = Matrix4x4.TRS(new Vector3(0f, 0f, 0f), Quaternion.identity, new Vector3(rh, rw, 1f));
+		GUI.matrix = Matrix4x4.TRS(new Vector3(0f, 0f, 0f), Quaternion.identity, new Vector3(scaleX, scaleY, 1f));
 		// After a screen change, GUI input is ignored until the finger or mouse is released. This
 		// stops the same tap from also pressing a button on the new screen.
 		if(waitUp)
@@ -903,7 +901,7 @@ public partial class GameLogic : MonoBehaviour {
 	void setGameType(GAMETYPE gameTypeSet)
 	{
 		gameType = gameTypeSet;
-		if((int)gameType == 0)
+		if(gameType == GAMETYPE.NORMAL)
 		{
 			RenderSettings.ambientLight = new Color(0.5647059f, 0.5647059f, 0.5647059f);
 			cameraMain.camera.backgroundColor = new Color(0.8470589f, 1.0f,0.227451f);

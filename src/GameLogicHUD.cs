@@ -198,7 +198,7 @@ public partial class GameLogic : MonoBehaviour {
 			else
 			if(messOn == 60)
 			{
-				// Code 50 draws nothing either. It waits for the video: 2 pays 5 coins and closes,
+				// Code 60 draws nothing either. It waits for the video: 2 pays 5 coins and closes,
 				// 3 closes with no reward.
 				if(chartboostGameScript.shownRVideo == 2)
 				{
@@ -314,7 +314,7 @@ public partial class GameLogic : MonoBehaviour {
 				// First-play help for the current mode. OK sets PLAYING_GAME directly rather than
 				// through setGameStatus, so the help is not queued again.
 				string s = string.Empty;
-				if((int)gameType == 0)
+				if(gameType == GAMETYPE.NORMAL)
 				s = smartLanguages.getText("ZiggyRoad.NormalGameHelp");
 				else
 				if(gameType == GAMETYPE.BONUS1)
@@ -608,7 +608,7 @@ public partial class GameLogic : MonoBehaviour {
 						// An advert is requested on every retry.
 						chartboostGameScript.showAdd();
 						// The play is logged for the mode that is being repeated.
-						if((int)gameType == 0)kiiCloudScript.kiiEventPlay();
+						if(gameType == GAMETYPE.NORMAL)kiiCloudScript.kiiEventPlay();
 						else
 						if(gameType == GAMETYPE.BONUS1)kiiCloudScript.kiiEventPlayBonus1();
 						else
@@ -947,18 +947,18 @@ public partial class GameLogic : MonoBehaviour {
 		if(gameNo == 1)
 		{
 			ss = 1000 - timesPlayed;
-			s = smartLanguages.getText("ZiggyRoad.NightRider") + "\n" + smartLanguages.getText("ZiggyRoad.UnlocksIn") + " " + ss.ToString() +" " + smartLanguages.getText("ZiggyRoad.Plays") + "\n\n" + smartLanguages.getText("ZiggyRoad.PurchaseNow") + " 200 " +  smartLanguages.getText("ZiggyRoad.Coins");
+			s = smartLanguages.getText("ZiggyRoad.NightRider") + "\n" + smartLanguages.getText("ZiggyRoad.UnlocksIn") + " " + ss.ToString() +" " + smartLanguages.getText("ZiggyRoad.Plays") + "\n\n" + smartLanguages.getText("ZiggyRoad.PurchaseNow") + " " + BONUS_GAME_COINS.ToString() + " " +  smartLanguages.getText("ZiggyRoad.Coins");
 		}
 		else
 		if(gameNo == 2)
 		{
 			ss = 2000 - timesPlayed;
-			s = smartLanguages.getText("ZiggyRoad.Carnage") + "\n" + smartLanguages.getText("ZiggyRoad.UnlocksIn") + " " + ss.ToString() +" " + smartLanguages.getText("ZiggyRoad.Plays") + "\n\n" + smartLanguages.getText("ZiggyRoad.PurchaseNow") + " 200 " +  smartLanguages.getText("ZiggyRoad.Coins");
+			s = smartLanguages.getText("ZiggyRoad.Carnage") + "\n" + smartLanguages.getText("ZiggyRoad.UnlocksIn") + " " + ss.ToString() +" " + smartLanguages.getText("ZiggyRoad.Plays") + "\n\n" + smartLanguages.getText("ZiggyRoad.PurchaseNow") + " " + BONUS_GAME_COINS.ToString() + " " +  smartLanguages.getText("ZiggyRoad.Coins");
 		}
 		if(gameNo == 3)
 		{
 			ss = 3000 - timesPlayed;
-			s = smartLanguages.getText("ZiggyRoad.Zombie") + "\n" + smartLanguages.getText("ZiggyRoad.UnlocksIn") + " " + ss.ToString() +" " + smartLanguages.getText("ZiggyRoad.Plays") + "\n\n" + smartLanguages.getText("ZiggyRoad.PurchaseNow") + " 200 " +  smartLanguages.getText("ZiggyRoad.Coins");
+			s = smartLanguages.getText("ZiggyRoad.Zombie") + "\n" + smartLanguages.getText("ZiggyRoad.UnlocksIn") + " " + ss.ToString() +" " + smartLanguages.getText("ZiggyRoad.Plays") + "\n\n" + smartLanguages.getText("ZiggyRoad.PurchaseNow") + " " + BONUS_GAME_COINS.ToString() + " " +  smartLanguages.getText("ZiggyRoad.Coins");
 		}
 		
 		drawMessageBox();

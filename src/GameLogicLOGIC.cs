@@ -133,7 +133,7 @@ public partial class GameLogic : MonoBehaviour {
 			}
 			
 			// Only NORMAL and BONUS1 end on a crash. The other modes only play the effect.
-			if((int)gameType == 0 || gameType == GAMETYPE.BONUS1)
+			if(gameType == GAMETYPE.NORMAL || gameType == GAMETYPE.BONUS1)
 			{
 				gameOver();
 			}
@@ -282,8 +282,7 @@ public partial class GameLogic : MonoBehaviour {
 				if(obstacle.transform.audio != null)
 				{
 					obstacle.transform.audio.enabled    = true;
-					float p = playerSpeed;
-					obstacle.transform.audio.pitch 		= 0.5f + p * 1.0f;
+					obstacle.transform.audio.pitch 		= 0.5f + playerSpeed;
 				}
 			}
 			#region Killer Zombie Point At Player
@@ -816,8 +815,7 @@ public partial class GameLogic : MonoBehaviour {
 	void ChangeLane()
 	{
 		// Skid pitch rises with speed, 0.5 + playerSpeed.
-		float p = playerSpeed;
-		gameSoundScript.transform.audio.pitch 		= 0.5f + p * 1.0f;
+		gameSoundScript.transform.audio.pitch 		= 0.5f + playerSpeed;
 		gameSoundScript.audio.PlayOneShot(gameSoundScript.audioSkid);
 		if(targetPlayerPos.x == LEFT_POS_X)
 		{
@@ -1361,7 +1359,7 @@ public partial class GameLogic : MonoBehaviour {
 			case GAMEMODE.PLAYING_GAME : 
 			{
 				string gm = string.Empty;
-				if((int)gameType == 0)
+				if(gameType == GAMETYPE.NORMAL)
 				gm = "0";
 				else
 				if(gameType == GAMETYPE.BONUS1)

@@ -88,7 +88,7 @@ public partial class GameLogic : MonoBehaviour {
 		player_modelObj.model.transform.localPosition = pos;
 		player_modelObj.model.layer = 0;
 		// Bonus modes freeze the car's height so physics hits cannot lift it.
-		if((int)gameType != 0)
+		if(gameType != GAMETYPE.NORMAL)
 		{
 			player_modelObj.model.transform.rigidbody.constraints = RigidbodyConstraints.FreezePositionY;
 		}
